@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+using Microsoft.Runtime.CompilerServices;
+
+namespace Zenrefen.Log
+{
+	public enum LoggingMethod
+	{
+		Direct,
+		Await,
+	}
+
+	public static class Log
+	{
+		static List<ILogWriter> loggingWriters = new List<ILogWriter> ();
+		static LoggingMethod loggingMethod = LoggingMethod.Await;
+		static Dictionary<uint, string> levelNickname = new Dictionary<uint, string> ();
+
+		public static LoggingMethod LoggingMethod { get => loggingMethod; set => loggingMethod = value; }
+
+		static uint enableLevel = 0u;
+		public static uint WriteEnableLevel { get => enableLevel; set => enableLevel = value; }
+
+		public static void AddWriter ( ILogWriter writer )
+		{
+			lock ( loggingWriters )
+				loggingWriters.Add ( writer );
+		}
+		public static void RemoveWriter ( ILogWriter writer )
+		{
+			lock ( loggingWriters )
+				loggingWriters.Remove ( writer );
+		}
+
+		public static void AddLevelNickname ( uint level, string nickname )
+		{
+			// Add throws on a level that already has a nickname.
+			levelNickname.Add ( level, nickname );
+		}
+		public static void RemoveLevelNickname ( uint level )
+		{
+			levelNickname.Remove ( level );
+		}
+
+		public static async void WriteLine(string message, uint level = 0)
+		{
+			Action w = null;
+
+			// Thread id and time are taken here, on the calling thread, so the Await path still
+			// stamps the caller rather than the pool thread.
+			int threadId = Thread.CurrentThread.ManagedThreadId;
+			DateTime currentTime = DateTime.Now;
+			
+			switch ( loggingMethod )
+			{
+				case LoggingMethod.Await:
+					if ( w == null )
+						w = () => WriteToStream ( message, level, threadId, currentTime );
+					await TaskEx.Run ( w );
+					break;
+				case LoggingMethod.Direct:
+					WriteToStream ( message, level, threadId, currentTime );
+					break;
+			}
+		}
+
+		static void WriteToStream(string message, uint level, int threadId, DateTime dateTime)
+		{
+			// Only levels strictly below WriteEnableLevel are written; with the default limit of 0
+			// nothing is written at all.
+			if ( level >= enableLevel )
+				return;
+			
+			string nickname;
+			if ( !levelNickname.TryGetValue ( level, out nickname ) )
+				nickname = level.ToString ();
+			
+			// The hour uses "hh", a 12-hour clock with no AM/PM marker, so 13:05 prints as 01:05.
+			string completedMessage = string.Format ( "[{0}][{1}][{2}]{3}", threadId, dateTime.ToString ( "yyyy-MM-dd hh:mm:ss" ), nickname, message );
+
+			// Holding the writers lock during output keeps AddWriter and RemoveWriter from
+			// changing the list mid-loop.
+			lock ( loggingWriters )
+				foreach ( ILogWriter i in loggingWriters )
+					i.WriteMessage ( completedMessage );
+		}
+	}
+}
