@@ -68,17 +68,15 @@ namespace Zenrefen.Log
 
 		static void WriteToStream(string message, uint level, int threadId, DateTime dateTime)
 		{
-			// Only levels strictly below WriteEnableLevel are written; with the default limit of 0
-			// nothing is written at all.
-			if ( level >= enableLevel )
+			// Only levels up to and including WriteEnableLevel are written.
+			if ( level > enableLevel )
 				return;
 			
 			string nickname;
 			if ( !levelNickname.TryGetValue ( level, out nickname ) )
 				nickname = level.ToString ();
 			
-			// The hour uses "hh", a 12-hour clock with no AM/PM marker, so 13:05 prints as 01:05.
-			string completedMessage = string.Format ( "[{0}][{1}][{2}]{3}", threadId, dateTime.ToString ( "yyyy-MM-dd hh:mm:ss" ), nickname, message );
+			string completedMessage = string.Format ( "[{0}][{1}][{2}]{3}", threadId, dateTime.ToString ( "yyyy-MM-dd HH:mm:ss" ), nickname, message );
 
 			// Holding the writers lock during output keeps AddWriter and RemoveWriter from
 			// changing the list mid-loop.

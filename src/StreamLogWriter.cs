@@ -13,9 +13,8 @@ namespace Zenrefen.Log
 		public StreamLogWriter ( Stream stream )
 		{
 			baseStream = stream;
-			// The StreamWriter is not flushed after each line, so output may stay buffered until
-			// Dispose.
-			textWriter = new StreamWriter ( baseStream );
+			// AutoFlush hands each line on to the stream as soon as it is written.
+			textWriter = new StreamWriter ( baseStream ) { AutoFlush = true };
 		}
 		
 		public void WriteMessage ( string completedMessage )
