@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 
 using Microsoft.Runtime.CompilerServices;
 
@@ -17,6 +18,9 @@ namespace Zenrefen.Log
 		static List<ILogWriter> loggingWriters = new List<ILogWriter> ();
 		static LoggingMethod loggingMethod = LoggingMethod.Await;
 		static Dictionary<uint, string> levelNickname = new Dictionary<uint, string> ();
+		// Each Await write starts after the one before it, so lines keep the order of the calls.
+		static object awaitOrder = new object ();
+		static Task lastWrite = Task.CompletedTask;
 
 		public static LoggingMethod LoggingMethod { get => loggingMethod; set => loggingMethod = value; }
 
@@ -58,7 +62,10 @@ namespace Zenrefen.Log
 				case LoggingMethod.Await:
 					if ( w == null )
 						w = () => WriteToStream ( message, level, threadId, currentTime );
-					await TaskEx.Run ( w );
+					Task write;
+					lock ( awaitOrder )
+						write = lastWrite = lastWrite.ContinueWith ( t => TaskEx.Run ( w ) ).Unwrap ();
+					await write;
 					break;
 				case LoggingMethod.Direct:
 					WriteToStream ( message, level, threadId, currentTime );
