@@ -50,8 +50,6 @@ namespace Zenrefen.Log
 
 		public static async void WriteLine(string message, uint level = 0)
 		{
-			Action w = null;
-
 			// Thread id and time are taken here, on the calling thread, so the Await path still
 			// stamps the caller rather than the pool thread.
 			int threadId = Thread.CurrentThread.ManagedThreadId;
@@ -60,11 +58,9 @@ namespace Zenrefen.Log
 			switch ( loggingMethod )
 			{
 				case LoggingMethod.Await:
-					if ( w == null )
-						w = () => WriteToStream ( message, level, threadId, currentTime );
 					Task write;
 					lock ( awaitOrder )
-						write = lastWrite = lastWrite.ContinueWith ( t => TaskEx.Run ( w ) ).Unwrap ();
+						write = lastWrite = lastWrite.ContinueWith ( t => TaskEx.Run ( () => WriteToStream ( message, level, threadId, currentTime ) ) ).Unwrap ();
 					await write;
 					break;
 				case LoggingMethod.Direct:
